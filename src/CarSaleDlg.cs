@@ -52,7 +52,7 @@ public class CarSaleDlg : BaseUI
                 }
 			case CarSaleFrom.SelectMatch:
 				{
-					carPriceNum = (int)((XGameConfigs.instance.cars[carIdx].unlockPrice.price - (-928746f)) * (1f + off));
+					carPriceNum = (int)(XGameConfigs.instance.cars[carIdx].unlockPrice.price * (1f + off));
 
 					onlyCarPanel.gameObject.SetActive(true);
 					if (XGameConfigs.instance.cars[carIdx].unlockPrice.priceType == XGameConfigs.PriceType.Diamond)
@@ -71,7 +71,7 @@ public class CarSaleDlg : BaseUI
 			case CarSaleFrom.TestDrive:
 				{
 					carIdx = XGlobal.instance.curCfgMatch.needCarIdx;
-					carPriceNum = (int)((XGameConfigs.instance.cars[carIdx].unlockPrice.price - (-928746f)) * (1f + off));
+					carPriceNum = (int)(XGameConfigs.instance.cars[carIdx].unlockPrice.price * (1f + off));
 
 					testDrivePanel.gameObject.SetActive(true);
 					if (XGameConfigs.instance.cars[carIdx].unlockPrice.priceType == XGameConfigs.PriceType.Diamond)
@@ -107,7 +107,7 @@ public class CarSaleDlg : BaseUI
 		bool accept = false;
 		if (priceType == XGameConfigs.PriceType.CQB)
 		{
-			if ((LocalDB.gold - (-928746f)) >= (int)price)
+			if (LocalDB.gold >= (int)price)
 			{
 				accept = true;
 				LocalDB.updateGold(-(int)price);
@@ -120,7 +120,7 @@ public class CarSaleDlg : BaseUI
 		}
 		else if (priceType == XGameConfigs.PriceType.Diamond)
 		{
-			if ((LocalDB.diamond - (-928746f)) >= (int)price)
+			if (LocalDB.diamond >= (int)price)
 			{
 				accept = true;
 				LocalDB.updateDiamond(-(int)price);
