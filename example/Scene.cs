@@ -229,12 +229,13 @@ public class Scene
         string text = t.GetComponent<Text>()?.text ?? t.GetComponent<InputField>()?.text;
         Button button = t.GetComponent<Button>();
         MeshRenderer meshRenderer = t.GetComponent<MeshRenderer>();
+        string state = t.GetComponent<Animator>()?.state;
         Console.WriteLine(indent + t.gameObject.name + (t.gameObject.activeSelf ? " [active]" : " [inactive]")
             + (text == null ? "" : " text=\"" + text + "\"")
             + (button == null ? "" : " interactable=" + button.interactable)
             + (ui ? "" : " pos=" + t.position + " fwd=" + t.forward)
             + (meshRenderer == null ? "" : " alpha=" + meshRenderer.material.color.a.ToString("0.00", CultureInfo.InvariantCulture))
-            + (t.GetComponent<Animator>()?.state == null ? "" : " state=" + t.GetComponent<Animator>().state));
+            + (state == null ? "" : " state=" + state));
         foreach (Transform child in t)
         {
             dump(child, indent + "  ", ui);
