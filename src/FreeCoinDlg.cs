@@ -108,8 +108,8 @@ public class FreeCoinDlg : BasePopupUI
                     // first means later taps only open the page.
                     if (LocalDB.hasFaceBookReward())
                     {
+                        LocalDB.updateFaceBookReward(false);
                         DelayInvoke.delayDo(() => {
-                            LocalDB.updateFaceBookReward(false);
                             LocalDB.updateGold(1000);
                             Facade.Instance.Toast("Get 1000 Coins", true);
                             MsgFacade.sendMsg(MsgFacade.MsgType.UpdateNums);

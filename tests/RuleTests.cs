@@ -80,8 +80,8 @@ public class RuleTests : PlayerTest
     [Fact]
     public void LikeGrantsItsCoinsOnce()
     {
-        string shown = play("show FreeCoinDlg", "click FreeCoinDlg Like", "wait 2.1", "click FreeCoinDlg Like", "wait 2.1", "dump FreeCoinDlg");
-        Assert.Equal(2, count(shown, "OpenURL"));
+        string shown = play("show FreeCoinDlg", "click FreeCoinDlg Like", "click FreeCoinDlg Like", "wait 2.1", "click FreeCoinDlg Like", "wait 2.1", "dump FreeCoinDlg");
+        Assert.Equal(3, count(shown, "OpenURL"));
         Assert.Equal(1000, LocalDB.gold);
         Assert.Contains("Image [active]", shown);
     }
