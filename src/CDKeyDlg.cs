@@ -26,16 +26,15 @@ public class CDKeyDlg : BasePopupUI
                         Facade.Instance.Toast("Invalid input!");
                         return;
                     }
-                    GameObject btnObj = btn;
                     // The button stays disabled for one second so repeated taps cannot send the
                     // same code several times. The null check covers the dialog being destroyed
                     // before the delay ends.
-                    btnObj.GetComponent<Button>().interactable = false;
+                    btn.GetComponent<Button>().interactable = false;
                     DelayInvoke.delayDo(() =>
                     {
-                        if (btnObj != null)
+                        if (btn != null)
                         {
-                            btnObj.GetComponent<Button>().interactable = true;
+                            btn.GetComponent<Button>().interactable = true;
                         }
                     }, 1);
                     XGlobal.getCDKeyReward(inputTxt.text);
