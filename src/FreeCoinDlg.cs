@@ -55,9 +55,8 @@ public class FreeCoinDlg : BasePopupUI
         }
         else
         {
-            // Ticks are 100 ns, so dividing by 10,000,000 gives whole seconds since the local-time
-            // epoch. The stored start time is subtracted from that.
-            float interval = (System.DateTime.Now.Ticks - new System.DateTime(1970, 1, 1).ToLocalTime().Ticks) / 10000000 -
+            // Whole seconds since the local-time epoch, less the stored start time.
+            float interval = (System.DateTime.Now.Ticks - new System.DateTime(1970, 1, 1).ToLocalTime().Ticks) / System.TimeSpan.TicksPerSecond -
                 LocalDB.getFreeCoinStartTime();
             // The cooldown is 600 s. For example, a start 200 s ago leaves 400 s on the countdown.
             remainTime = 600f - interval;

@@ -62,7 +62,7 @@ public class XGlobal : MonoBehaviour
         {
             LocalDB.updateGold(freeGoldReward);
             ++LocalDB.freeCoinCount;
-            LocalDB.setFreeCoinStartTime((System.DateTime.Now.Ticks - new System.DateTime(1970, 1, 1).ToLocalTime().Ticks) / 10000000);
+            LocalDB.setFreeCoinStartTime((System.DateTime.Now.Ticks - new System.DateTime(1970, 1, 1).ToLocalTime().Ticks) / System.TimeSpan.TicksPerSecond);
             Facade.Instance.Toast("Get " + freeGoldReward + " Coins", true);
             MsgFacade.sendMsg(MsgFacade.MsgType.UpdateNums);
         });
